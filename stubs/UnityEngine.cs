@@ -221,12 +221,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static int timeout;
-
         public static int sleepTimeout
         {
-            get => timeout;
-            set { timeout = value; Engine.Print("[screen] " + (value == SleepTimeout.NeverSleep ? "kept awake" : "may sleep")); }
+            set => Engine.Print("[screen] " + (value == SleepTimeout.NeverSleep ? "kept awake" : "may sleep"));
         }
     }
 
@@ -255,13 +252,11 @@ namespace UnityEngine
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     }
 
     public struct Quaternion
     {
-        public float x, y, z, w;
     }
 
     public class AudioClip : Object
