@@ -113,7 +113,7 @@ public class HospitalSelectManager : MonoBehaviour
             case 3:
 
                 // Each hospital checks its own PlayerPrefs key against its own string, and these
-                // must match exactly what UnlockHolspitalAnimationCoroutine writes for that index,
+                // must match exactly what UnlockHospitalAnimationCoroutine writes for that index,
                 // or an opened hospital will read as locked.
                 if ((GlobalVariables.numberOfStars >= world3StarsRequirement) || (GlobalVariables.hospital2Owned) || (GlobalVariables.hospital23Owned) || (GlobalVariables.allInappsOwned) || PlayerPrefs.GetString("OtkljucanaBolnica3") == "svakacast")
                 {
@@ -204,7 +204,7 @@ public class HospitalSelectManager : MonoBehaviour
     /// </summary>
     public void PlayUnlockHospitalanimation(int hospitalIndex)
     {
-       StartCoroutine(UnlockHolspitalAnimationCoroutine(hospitalIndex));
+       StartCoroutine(UnlockHospitalAnimationCoroutine(hospitalIndex));
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ public class HospitalSelectManager : MonoBehaviour
     /// the hospital still counts as unlocked next time, but the animation flag stays 0 and the
     /// animation replays on the next Awake.
     /// </summary>
-    IEnumerator UnlockHolspitalAnimationCoroutine(int hospitalIndex)
+    IEnumerator UnlockHospitalAnimationCoroutine(int hospitalIndex)
     {
         switch (hospitalIndex)
         {
