@@ -3,20 +3,20 @@ using UnityEngine.UI;
 
 public class Menu : MonoBehaviour
 {
-    Animator _animtor;    
+    Animator _animator;    
     /// <summary>
     /// Open/closed state lives in the Animator's "IsOpen" bool, so the controller must define that
     /// parameter.
     /// </summary>
     public bool IsOpen
     {        
-        get { return _animtor.GetBool("IsOpen"); }
-        set { _animtor.SetBool("IsOpen", value); }
+        get { return _animator.GetBool("IsOpen"); }
+        set { _animator.SetBool("IsOpen", value); }
     }
 
     public void Awake()
     {
-        _animtor = GetComponent<Animator>();
+        _animator = GetComponent<Animator>();
         RectTransform objRectTransform = GetComponent<RectTransform>();
         // Zero offsets make the rect match its anchors exactly.
         objRectTransform.offsetMax = objRectTransform.offsetMin = new Vector2(0, 0);
