@@ -426,17 +426,17 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// time is the volume step per frame, not seconds: from volume 1 with 0.005, it takes 200
+    /// volumeStep is taken off the volume each frame: from volume 1 with 0.005, it takes 200
     /// frames, about 3.3 s at 60 fps.
     /// </summary>
-    IEnumerator FadeOut (AudioSource sound, float time)
+    IEnumerator FadeOut (AudioSource sound, float volumeStep)
     {
         float originalVolume = sound.volume;
 
         // The exact comparison ends the loop because MoveTowards lands on exactly 0 rather than
         // overshooting.
         while (sound.volume != 0) {
-            sound.volume = Mathf.MoveTowards(sound.volume, 0, time);
+            sound.volume = Mathf.MoveTowards(sound.volume, 0, volumeStep);
             yield return null;
         }
 
