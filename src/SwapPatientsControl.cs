@@ -13,10 +13,10 @@ public class SwapPatientsControl : MonoBehaviour
     {
         // The integer Random.Range excludes the upper bound, so any prefab index can come up. An
         // empty deceasedCharacters array leaves no valid index.
-        int decRandom = Random.Range(0, LevelManager.levelManager.deceasedCharacters.Length);
+        int randomIndex = Random.Range(0, LevelManager.levelManager.deceasedCharacters.Length);
 
-        GameObject newPatient = Instantiate(LevelManager.levelManager.deceasedCharacters[decRandom], Vector3.zero, LevelManager.levelManager.deceasedCharacters[decRandom].transform.rotation);
-        newPatient.transform.SetParent(LevelManager.levelManager.patientesMenuPatientsHolder.transform.GetChild(0).transform);
+        GameObject newPatient = Instantiate(LevelManager.levelManager.deceasedCharacters[randomIndex], Vector3.zero, LevelManager.levelManager.deceasedCharacters[randomIndex].transform.rotation);
+        newPatient.transform.SetParent(LevelManager.levelManager.patientesMenuPatientsHolder.transform.GetChild(0));
         newPatient.transform.localScale = Vector3.one;
         // Start x that CharacterComing walks in from.
         newPatient.transform.localPosition = new Vector3(853.0f, -66.0f, 0.0f);
