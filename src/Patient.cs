@@ -95,7 +95,7 @@ public class Patient : MonoBehaviour
     /// </summary>
     IEnumerator CharacterLeaving()
     {
-        transform.parent.GetComponent<UnityEngine.UI.Button>().enabled = false;
+        transform.parent.GetComponent<Button>().enabled = false;
         GetComponent<Animator>().Play("CharacterWalking", 0, 0.0f);
         while (transform.localPosition.x > -900.0f)
         {
@@ -128,7 +128,7 @@ public class Patient : MonoBehaviour
         // Snaps the patient back to x -17 and registers it as the current patient before its
         // buttons are turned on again.
         GetComponent<SwapPatientsControl>().ChangeNameToPatient();
-        transform.parent.GetComponent<UnityEngine.UI.Button>().enabled = true;
+        transform.parent.GetComponent<Button>().enabled = true;
         LevelManager.levelManager.playPatientButton1.enabled = true;
     }
 }
